@@ -85,15 +85,15 @@ namespace ScannerToHardwareAPI
                 // byte to 255, because the decrement is unchecked.
                 panelNumber--; // zero based
                 
-                bool isConntected;
+                int panelId;
                 // Both paths write the out value to the box; the failure path only returns early.
-                if (!Scanner.Hardware.HardwareAbstractionLayer.instance.isPannelConnected(panelType, panelNumber, out isConntected))
+                if (!Scanner.Hardware.HardwareAbstractionLayer.instance.getPannelId(panelType, panelNumber, out panelId))
                 {
-                    this.textBoxAPIGetPanelId.Text = isConntected.ToString();
+                    this.textBoxAPIGetPanelId.Text = panelId.ToString();
                     return;
                 }
 
-                this.textBoxAPIGetPanelId.Text = isConntected.ToString();
+                this.textBoxAPIGetPanelId.Text = panelId.ToString();
             }
             catch(Exception ex)
             {
