@@ -49,12 +49,10 @@ static void load(void)
     FILE *f;
     if (loaded) return;
     loaded = 1;
-    memset(panels, 0xFF, sizeof panels);
     for (t = 0; t < 2; t++)
         for (a = 0; a < PANELS; a++) {
-            memset(&panels[t][a].info, 0, sizeof(PanelInfo));
-            memset(&panels[t][a].id, 0, sizeof(PanelID));
-            panels[t][a].present = 0;
+            panels[t][a].led = OFF;
+            memset(panels[t][a].portLed, OFF, PORTS);
             for (b = 0; b < PORTS; b++) panels[t][a].outlet[b] = OPEN;
         }
     if (!path || !(f = fopen(path, "r"))) return;
