@@ -2,7 +2,8 @@
  * Stand-in for the scanner's native driver library, HardwareAbstractionLayer.dll, which this
  * machine lacks. It is not the driver: it keeps a rack of 24 PP and 24 CC panels in memory,
  * read from the text file named by HAL_RACK, and answers the calls of HardwareAbstractionLayerImpl
- * from it. LED changes and log messages go to standard output. Every call returns 0 when it fails.
+ * from it. LED changes go to standard output and to a log that popLogMessage hands back, oldest
+ * first. Every call returns 0 when it fails.
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -11,6 +12,7 @@
 #define PANELS 24
 #define PORTS 24
 #define BUFFER 256
+#define LOG 64
 
 enum { NO_ERROR = 0, TIME_OUT = 2, INVALID = 3 };
 enum { ON = 0x11, OFF = 0xFF };
@@ -36,6 +38,8 @@ static unsigned char scannerLed = OFF;
 static unsigned char selectedPanel[2], selectedPort[2];
 static unsigned char received[4][BUFFER];
 static int nReceived[4];
+static char logged[LOG][BUFFER];
+static int nLogged;
 
 static const char *typeNames[] = { "PP", "CC" };
 static const char *errorNames[] = { "NoErrorOccured", "CommandReceivedWithCheckSumError",
@@ -87,11 +91,14 @@ static int check(int type, int panel, int port)
     return panels[type][panel].present ? NO_ERROR : TIME_OUT;
 }
 
+/* Keeps the newest LOG messages; the oldest is dropped when the log is full. */
 static void showLed(unsigned char *led, unsigned char state, const char *what)
 {
     if (*led == state) return;
     *led = state;
-    printf("LED %s %s\n", what, state == ON ? "on" : "off");
+    if (nLogged == LOG) memmove(logged[0], logged[1], --nLogged * BUFFER);
+    sprintf(logged[nLogged], "LED %s %s", what, state == ON ? "on" : "off");
+    printf("%s\n", logged[nLogged++]);
     fflush(stdout);
 }
 
@@ -134,11 +141,14 @@ int getErrorDescription(int errorCode, unsigned char *msg, int *nBytes)
     return 1;
 }
 
-int popLogMessage(const char *msg)
+/* msg has room for BUFFER bytes; an empty log gives an empty msg and 0. */
+int popLogMessage(char *msg)
 {
-    printf("%s\n", msg);
-    fflush(stdout);
-    return result(NO_ERROR);
+    *msg = 0;
+    if (nLogged == 0) return 0;
+    strcpy(msg, logged[0]);
+    memmove(logged[0], logged[1], --nLogged * BUFFER);
+    return 1;
 }
 
 int AreAliveScanner(void)

@@ -470,9 +470,17 @@ namespace ScannerToHardwareAPI.Tests
             Assert.True(hal.getOutletStatus(0, 3, true, out status));
             Assert.Equal(TestResult.DeviceOrSwitch, status);
 
-            long mark = DeviceOutput.Mark();
-            Assert.True(hal.popLogMessage("scan done"));
-            Assert.Equal("scan done\n", DeviceOutput.Since(mark));
+            string msg;
+            hal.setScannerLed(LedState.off);
+            while (hal.popLogMessage(out msg)) { }
+            hal.setScannerLed(LedState.on);
+            hal.setScannerLed(LedState.off);
+            Assert.True(hal.popLogMessage(out msg));
+            Assert.Equal("LED scanner on", msg);
+            Assert.True(hal.popLogMessage(out msg));
+            Assert.Equal("LED scanner off", msg);
+            Assert.False(hal.popLogMessage(out msg));
+            Assert.Equal(string.Empty, msg);
         }
     }
 }

@@ -240,8 +240,12 @@ namespace Scanner.Hardware {
         }
         #endregion
 
-        public bool popLogMessage(string msg) {
-            return HardwareAbstractionLayerImpl.popLogMessage(msg);
+        public bool popLogMessage(out string msg) {
+            // Room for 255 characters plus the terminator, as for getErrorDescription.
+            System.Text.StringBuilder buffer = new System.Text.StringBuilder(256);
+            bool res = HardwareAbstractionLayerImpl.popLogMessage(buffer);
+            msg = buffer.ToString();
+            return res;
         }
         public bool getLastError(HardwareObject obj, out int lastError) {
             return HardwareAbstractionLayerImpl.getLastError(obj, out lastError);

@@ -61,11 +61,11 @@ namespace Scanner.Hardware
         public static extern bool setTimeout(HardwareObject obj, int mSec);
 
         /// <summary>
-        /// The string is marshaled in only, as ANSI by default. Nothing the native side writes to
-        /// it comes back.
+        /// msg is allocated by the caller and marshaled in and out, as ANSI by default, so the
+        /// message the native side writes to it comes back.
         /// </summary>
         [DllImport("HardwareAbstractionLayer.dll")]
-        public static extern bool popLogMessage(string msg);
+        public static extern bool popLogMessage(System.Text.StringBuilder msg);
 
         [DllImport("HardwareAbstractionLayer.dll")]
         public static extern bool getLastError(HardwareObject obj, out int lastError);
