@@ -575,7 +575,7 @@ namespace ScannerToHardwareAPI
                     errorDespResult = string.Empty;
                 }
                 textBoxGetLastError.Text = errorDespResult;
-                output += errorDespResult != null ? "\r\nfunction succeed." : "\r\nfunction failed.";
+                output += res ? "\r\nfunction succeed." : "\r\nfunction failed.";
                 textBox1.Text = output;
             }
             catch (Exception ex)
@@ -912,6 +912,8 @@ namespace ScannerToHardwareAPI
 
                 bool res = HardwareAbstractionLayerImpl.isPatchCordConnected(panelPortNumber, panelNumber, possiblePanelNumber,
                     possiblePortNumber, isFirstIteration, out isConnected);
+                // Only the first query sent after startup passes true; every later one passes false.
+                isFirstIteration = false;
 
                 if (!res)
                 {
@@ -923,14 +925,6 @@ namespace ScannerToHardwareAPI
             catch (Exception ex)
             {
                 MessageBox.Show("isPatchCordConnectdExecute error... \r\n " + ex.Message);
-            }
-
-            finally
-            {
-                // Runs on every click, including an input-error return or an exception. Only the
-                // very first Execute after startup passes true to isPatchCordConnected. Every
-                // later click passes false.
-                isFirstIteration = false;
             }
         }
 

@@ -86,10 +86,10 @@ namespace ScannerToHardwareAPI
                 panelNumber--; // zero based
                 
                 int panelId;
-                // Both paths write the out value to the box; the failure path only returns early.
+                // A failed read is reported, as in the handler above, and the box is left as it was.
                 if (!Scanner.Hardware.HardwareAbstractionLayer.instance.getPannelId(panelType, panelNumber, out panelId))
                 {
-                    this.textBoxAPIGetPanelId.Text = panelId.ToString();
+                    MessageBox.Show("getPannelId execute error!");
                     return;
                 }
 

@@ -356,10 +356,6 @@ namespace ScannerToHardwareAPI.Tests
                 ui.Choose("comboBoxAPIGetPanelIdPanel", "2");
                 ui.Click("buttonAPIGetPanelId");
                 Assert.Equal("4242", ui.Text("textBoxAPIGetPanelId"));
-                ui.Choose("comboBoxAPIGetPanelIdType", "CC");
-                ui.Choose("comboBoxAPIGetPanelIdPanel", "20");
-                ui.Click("buttonAPIGetPanelId");
-                Assert.Equal("0", ui.Text("textBoxAPIGetPanelId"));
             }
         }
 
