@@ -174,8 +174,8 @@ namespace ScannerToHardwareAPI
         {
             output = "performing SelectPpPort...";
             string number = comboBoxSelectPpPort.SelectedItem.ToString();
-            byte panelNumber = byte.Parse(number);
-            bool res = HardwareAbstractionLayerImpl.selectPpPort(--panelNumber);
+            byte portNumber = byte.Parse(number);
+            bool res = HardwareAbstractionLayerImpl.selectPpPort(--portNumber);
             output += res ? "\r\nfunction succeed." : "\r\nfunction failed.";
             textBox1.Text = output;
         }
@@ -184,8 +184,8 @@ namespace ScannerToHardwareAPI
         {
             output = "performing SelectCcPort...";
             string number = comboBoxSelectCcPort.SelectedItem.ToString();
-            byte panelNumber = byte.Parse(number);
-            bool res = HardwareAbstractionLayerImpl.selectCcPort(--panelNumber);
+            byte portNumber = byte.Parse(number);
+            bool res = HardwareAbstractionLayerImpl.selectCcPort(--portNumber);
             output += res ? "\r\nfunction succeed." : "\r\nfunction failed.";
             textBox1.Text = output;
         }
@@ -264,9 +264,9 @@ namespace ScannerToHardwareAPI
         private void buttonSetPpPanelLed_Click(object sender, System.EventArgs e)
         {
             output = "performing SetPpPanelLed...";
-            string testModeToSet = comboBoxSetPpPanelLed.SelectedItem.ToString();
+            string ledToSet = comboBoxSetPpPanelLed.SelectedItem.ToString();
             // Only the exact item text "True" switches the LED on. Any other item switches it off.
-            LedState state = (testModeToSet == "True") ? LedState.on : LedState.off;
+            LedState state = (ledToSet == "True") ? LedState.on : LedState.off;
             bool res = HardwareAbstractionLayerImpl.setPpPanelLed(state);
             output += res ? "\r\nfunction succeed." : "\r\nfunction failed.";
             textBox1.Text = output;
@@ -275,8 +275,8 @@ namespace ScannerToHardwareAPI
         private void buttonSetCcPanelLed_Click(object sender, System.EventArgs e)
         {
             output = "performing SetCcPanelLed...";
-            string testModeToSet = comboBoxSetCcPanelLed.SelectedItem.ToString();
-            LedState state = (testModeToSet == "True") ? LedState.on : LedState.off;
+            string ledToSet = comboBoxSetCcPanelLed.SelectedItem.ToString();
+            LedState state = (ledToSet == "True") ? LedState.on : LedState.off;
             bool res = HardwareAbstractionLayerImpl.setCcPanelLed(state);
             output += res ? "\r\nfunction succeed." : "\r\nfunction failed.";
             textBox1.Text = output;
@@ -888,30 +888,30 @@ namespace ScannerToHardwareAPI
         {
             try
             {
-                byte panelPortNumber = 0;
-                byte panelNumber = 0;
-                byte possiblePanelNumber = 0;
-                byte possiblePortNumber = 0;
+                byte ppPanelNumber = 0;
+                byte ppPortNumber = 0;
+                byte ccPanelNumber = 0;
+                byte ccPortNumber = 0;
                 bool isConnected = false;
                 // These typed values go to the hardware as entered. Unlike the combo-box handlers,
                 // there is no decrement here.
-                panelPortNumber = byte.Parse(textBoxPatchCordConnectedPPPanel.Text);
-                panelNumber = byte.Parse(textBoxPatchCordConnectedPPPort.Text);
-                possiblePanelNumber = byte.Parse(textBoxPatchCordConnectedCCPanel.Text);
-                possiblePortNumber = byte.Parse(textBoxPatchCordConnectedCCPort.Text);
+                ppPanelNumber = byte.Parse(textBoxPatchCordConnectedPPPanel.Text);
+                ppPortNumber = byte.Parse(textBoxPatchCordConnectedPPPort.Text);
+                ccPanelNumber = byte.Parse(textBoxPatchCordConnectedCCPanel.Text);
+                ccPortNumber = byte.Parse(textBoxPatchCordConnectedCCPort.Text);
 
                 // All four numbers share the same upper limit of 24.
-                if (panelPortNumber > 24 ||
-                    panelNumber > 24 ||
-                    possiblePanelNumber > 24 ||
-                    possiblePortNumber > 24)
+                if (ppPanelNumber > 24 ||
+                    ppPortNumber > 24 ||
+                    ccPanelNumber > 24 ||
+                    ccPortNumber > 24)
                 {
                     MessageBox.Show("Input error!");
                     return;
                 }
 
-                bool res = HardwareAbstractionLayerImpl.isPatchCordConnected(panelPortNumber, panelNumber, possiblePanelNumber,
-                    possiblePortNumber, isFirstIteration, out isConnected);
+                bool res = HardwareAbstractionLayerImpl.isPatchCordConnected(ppPanelNumber, ppPortNumber, ccPanelNumber,
+                    ccPortNumber, isFirstIteration, out isConnected);
                 // Only the first query sent after startup passes true; every later one passes false.
                 isFirstIteration = false;
 
