@@ -859,7 +859,7 @@ namespace ScannerToHardwareAPI
 
                 // Panel and port are capped at 24 before the zero-based shift. For example, 24
                 // becomes 23.
-                if (panelNumber > 24 || portNumber > 24)
+                if (panelNumber > NUMBER_OF_PANELS || portNumber > NUMBER_OF_PORTS)
                 {
                     MessageBox.Show("Input error!");
                     return;
@@ -901,10 +901,10 @@ namespace ScannerToHardwareAPI
                 ccPortNumber = byte.Parse(textBoxPatchCordConnectedCCPort.Text);
 
                 // All four numbers share the same upper limit of 24.
-                if (ppPanelNumber > 24 ||
-                    ppPortNumber > 24 ||
-                    ccPanelNumber > 24 ||
-                    ccPortNumber > 24)
+                if (ppPanelNumber > NUMBER_OF_PANELS ||
+                    ppPortNumber > NUMBER_OF_PORTS ||
+                    ccPanelNumber > NUMBER_OF_PANELS ||
+                    ccPortNumber > NUMBER_OF_PORTS)
                 {
                     MessageBox.Show("Input error!");
                     return;
@@ -940,7 +940,7 @@ namespace ScannerToHardwareAPI
                 // check against 24 below.
                 panelNumber = byte.Parse(textBoxGetPanelInfoPanelNumber.Text);
 
-                if (panelNumber > 24)
+                if (panelNumber > NUMBER_OF_PANELS)
                 {
                     MessageBox.Show("Input error!");
                     return;
@@ -978,7 +978,7 @@ namespace ScannerToHardwareAPI
 
                 // The port count in the panel info is held to the same limit of 24 as the panel
                 // number.
-                if (panelNumber > 24 || panelInfo.nPorts > 24)
+                if (panelNumber > NUMBER_OF_PANELS || panelInfo.nPorts > NUMBER_OF_PORTS)
                 {
                     MessageBox.Show("Input error!");
                     return;

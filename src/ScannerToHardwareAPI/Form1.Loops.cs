@@ -50,7 +50,7 @@ namespace ScannerToHardwareAPI
                 byte panelNumber = Convert.ToByte(this.textBoxIsPanelConnectedPanelNumber.Text);
 
                 // test param for input exception:
-                if (panelNumber > 24)
+                if (panelNumber > NUMBER_OF_PANELS)
                 {
                     MessageBox.Show("Input error!");
                     return;
@@ -225,7 +225,7 @@ namespace ScannerToHardwareAPI
                 Thread.Sleep(2000);
                 for (; ; )
                 {
-                    for (byte port = 0; port < 24; ++port)
+                    for (byte port = 0; port < NUMBER_OF_PORTS; ++port)
                     {
                         Scanner.Hardware.HardwareAbstractionLayer.instance.setPortLed(Scanner.Hardware.Panel.Type.PP, this.LedPanelNumber, port, Scanner.Hardware.LedState.on);
                         Scanner.Hardware.HardwareAbstractionLayer.instance.setPortLed(Scanner.Hardware.Panel.Type.CC, this.LedPanelNumber, port, Scanner.Hardware.LedState.on);
