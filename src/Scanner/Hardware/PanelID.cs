@@ -21,8 +21,7 @@ namespace Scanner.Hardware
         }
         public int toInt() {
             // Rebuilds little-endian, e.g. bytes 0x56, 0x34, 0x12 give 0x123456.
-            int i = (int)byte1 + ((int)byte2<<8) + ((int)byte3 << 16);
-            return i;
+            return byte1 + (byte2 << 8) + (byte3 << 16);
         }
     };
 }
