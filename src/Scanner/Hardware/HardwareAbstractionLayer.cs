@@ -71,7 +71,7 @@ namespace Scanner.Hardware {
             
             // The raw integer is cast without range checks, so an unknown code becomes an unnamed
             // TestResult value.
-            status = ((TestResult)result);
+            status = (TestResult)result;
             return true;
         }
         #endregion
