@@ -292,7 +292,7 @@ namespace Scanner.Hardware {
 
         #endregion
 
-        #region HandleriOldAPI
+        #region HandlerOldAPI
         /// <summary>
         /// The methods below work on the currently selected panel and port, so a select call must
         /// come before them.
